@@ -1,0 +1,9 @@
+namespace CalbeTix
+{
+	public enum Activity
+	{
+		Show,
+		Hide,
+		Exit
+	}
+}

@@ -1,0 +1,4 @@
+namespace CalbeTix
+{
+	public delegate void WebBrowserNavigateErrorEventHandler(object sender, WebBrowserNavigateErrorEventArgs e);
+}
