@@ -7,7 +7,7 @@ namespace CalbeTix
 	using System.Windows.Forms;
 	using CalbeTix.Properties;
 
-	public class ThisApplicationContext : ApplicationContext
+	public class ThisApplicationContext : ApplicationContext, IWindowProcedureSuplement
 	{
 		private string serviceUrl;
 		private bool useOtherMonitor;
@@ -39,7 +39,8 @@ namespace CalbeTix
 				ScriptManager.UseScreen = Screen.AllScreens[1];
 			int z;
 			scriptManager = new ExtendedScriptManager(upgradeManager, int.TryParse(ConfigurationManager.AppSettings["width"], out z) ? z : 0) {
-				AppParameters = parameters
+				AppParameters = parameters,
+				WindowProcedureSuplement = this
 			};
 			ShowUserInterface();
 		}
@@ -96,6 +97,11 @@ namespace CalbeTix
 		private void notifyIcon_MouseUp(object sender, MouseEventArgs e)
 		{
 			if (e.Button == MouseButtons.Left) ShowUserInterface();
+		}
+
+		public void WndProc(ref Message message)
+		{
+			if (message.Msg == MutexManager.ShowFirstInstanceMessage) ShowUserInterface();
 		}
 
 		private void ShowUserInterface()
