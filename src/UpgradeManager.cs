@@ -47,7 +47,7 @@ namespace CalbeTix
 		private static string GetUpgradeFileNameIfExist()
 		{
 			var listOfFiles = Directory.EnumerateFiles(Sidekick.CommonApplicationData, FileNamePrefix + @"*." + Extension, SearchOption.TopDirectoryOnly);
-			return listOfFiles.Max(x => x);
+			return listOfFiles.OrderBy(VersionOf).LastOrDefault();
 		}
 
 		private static void ClearAnyPreviousDownloads()
@@ -70,7 +70,13 @@ namespace CalbeTix
 
 		private static bool IsNew(string currentVersion, string version)
 		{
-			return string.Compare(currentVersion, version, StringComparison.Ordinal) < 0;
+			return VersionOf(currentVersion) < VersionOf(version);
+		}
+
+		private static Version VersionOf(string versionOrFileName)
+		{
+			Version.TryParse(Path.GetFileName(versionOrFileName)?.Replace(FileNamePrefix, string.Empty).Replace("." + Extension, string.Empty), out Version version);
+			return version;
 		}
 
 		private void MakeLocalUpgradeName(string version)
@@ -80,8 +86,10 @@ namespace CalbeTix
 
 		private void Download(string address, string destination)
 		{
-			WebClient client = new WebClient();
-			client.DownloadFile(new Uri(address), destination);
+			using (WebClient client = new WebClient())
+			{
+				client.DownloadFile(new Uri(address), destination);
+			}
 			File.Move(destination, localUpgradeName);
 		}
 	}

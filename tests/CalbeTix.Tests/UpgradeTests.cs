@@ -2,6 +2,7 @@ namespace CalbeTix.Tests
 {
 	using System;
 	using System.IO;
+	using System.Reflection;
 	using Xunit;
 
 	public class UpgradeTests : IDisposable
@@ -38,6 +39,16 @@ namespace CalbeTix.Tests
 			Upgrade("9.0/0.0");
 			Assert.Empty(Downloads);
 			Assert.False(new UpgradeManager().InstallationRequired());
+		}
+
+		[Theory]
+		[InlineData("1.9.0.0", "1.10.0.0")]
+		[InlineData("/usr/share/CalbeTix/IO98AF9U1.9.0.0.exe", "/usr/share/CalbeTix/IO98AF9U1.10.0.0.exe")]
+		public void VersionsAreComparedByNumber(string older, string newer)
+		{
+			var isNew = typeof(UpgradeManager).GetMethod("IsNew", BindingFlags.NonPublic | BindingFlags.Static);
+			Assert.True((bool)isNew.Invoke(null, new object[] { older, newer }));
+			Assert.False((bool)isNew.Invoke(null, new object[] { newer, older }));
 		}
 	}
 }
