@@ -37,8 +37,7 @@ namespace CalbeTix
 			LoadConfiguration();
 			if (useOtherMonitor && Screen.AllScreens.Length > 1)
 				ScriptManager.UseScreen = Screen.AllScreens[1];
-			int z;
-			scriptManager = new ExtendedScriptManager(upgradeManager, int.TryParse(ConfigurationManager.AppSettings["width"], out z) ? z : 0) {
+			scriptManager = new ExtendedScriptManager(upgradeManager, int.TryParse(ConfigurationManager.AppSettings["width"], out int width) ? width : 0) {
 				AppParameters = parameters,
 				WindowProcedureSuplement = this
 			};
